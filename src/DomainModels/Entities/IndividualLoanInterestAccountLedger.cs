@@ -1,0 +1,9 @@
+namespace PgsqlRepositories.DomainModels.Entities
+{
+    /// <summary>
+    /// Ledger entries for IndividualLoanInterestAccount; only shared ledger fields.
+    /// </summary>
+    public class IndividualLoanInterestAccountLedger : AccountLedgerEntry
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PgsqlRepositories.DomainModels.Entities
+{
+    /// <summary>
+    /// Ledger entries for InvestmentAccount; carries only the shared ledger fields.
+    /// </summary>
+    public class InvestmentAccountLedger : AccountLedgerEntry
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace PgsqlRepositories.DomainModels.Entities
+{
+    /// <summary>
+    /// Microinsurance account type; fields come from TransactionAccountBase.
+    /// </summary>
+    public class MicroinsuranceAccount : TransactionAccountBase
+    {
+    }
+}

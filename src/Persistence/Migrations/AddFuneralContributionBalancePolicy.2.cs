@@ -1,0 +1,9 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+namespace PgsqlRepositories.Persistence.Migrations
+{
+    /// <inheritdoc />
+    public partial class AddFuneralContributionBalancePolicy : Migration
+    {
+    }
+}

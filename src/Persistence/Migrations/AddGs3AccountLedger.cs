@@ -1,0 +1,103 @@
+#nullable disable
+
+namespace PgsqlRepositories.Persistence.Migrations
+{
+    /// <inheritdoc />
+    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(PgsqlRepositories.Persistence.DbContexts.PgsqlDbContext))]
+    [Microsoft.EntityFrameworkCore.Migrations.Migration("20260825101605_AddGs3AccountLedger")]
+    public partial class AddGs3AccountLedger : Microsoft.EntityFrameworkCore.Migrations.Migration
+    {
+        /// <inheritdoc />
+        protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        {
+            migrationBuilder.CreateTable(
+                name: "gs3_account_ledgers",
+                columns: table => new
+                {
+                    gs3_account_ledger_id = table.Column<System.Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
+                    create_date = table.Column<System.DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                    tran_id = table.Column<string>(type: "text", nullable: false),
+                    tran_date = table.Column<System.DateTime>(type: "timestamptz", nullable: true),
+                    txn_side = table.Column<string>(type: "text", nullable: true),
+                    debit = table.Column<bool>(type: "boolean", nullable: false),
+                    account_id = table.Column<System.Guid>(type: "uuid", nullable: false),
+                    partner_tran_id = table.Column<string>(type: "text", nullable: false),
+                    journal_id = table.Column<System.Guid>(type: "uuid", nullable: false),
+                    amount = table.Column<decimal>(type: "numeric(18,2)", precision: 18, scale: 2, nullable: false),
+                    tran_amount = table.Column<decimal>(type: "numeric(18,2)", precision: 18, scale: 2, nullable: false),
+                },
+                constraints: table =>
+                {
+                    // This key exists only until it is dropped further down.
+                    table.PrimaryKey("pk_gs3_account_ledgers", x => x.gs3_account_ledger_id);
+                });
+
+            // The names come from the entity mapping, while CreateTable and DropTable use a
+            // literal name. Both must resolve to "gs3_account_ledgers", or the steps below act on
+            // a different table.
+            System.String tableName =
+                PgsqlRepositories.Shared.EntityHelper<PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.TableName();
+
+            System.String storeCreateDateColumnName =
+                PgsqlRepositories.Shared.EntityHelper<
+                    PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.ColumnName(
+                    (PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger entry) => entry.CreateDate);
+
+            System.String compressColumName =
+                PgsqlRepositories.Shared.EntityHelper<
+                    PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.ColumnName(
+                    (PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger entry) => entry.AccountId);
+
+            // TimescaleDB requires every primary key or unique constraint to include the
+            // partitioning columns, so the id-only key must be dropped before the table becomes a
+            // hypertable. Rows are then no longer protected from duplicate ids.
+            migrationBuilder.DropPrimaryKey(
+                name: $"pk_{tableName}",
+                table: tableName);
+
+            // Chunks are split by create_date in one-day intervals and also by account_id.
+            migrationBuilder.CreateHypertable(
+                tableName: tableName,
+                timeColumnName: storeCreateDateColumnName,
+                chunkColumnName: compressColumName,
+                chunkInterval: "1 day");
+
+            // Compressed rows are ordered by account id, so reads filtered by account stay grouped
+            // within a chunk.
+            migrationBuilder.EnableCompression(
+                tableName: tableName,
+                orderBy: compressColumName);
+
+            migrationBuilder.AddCompressionPolicy(
+                tableName: tableName,
+                compressAfter: "30 days");
+            
+            // Whole chunks older than two years are dropped. Together with the 30-day policy, data
+            // is compressed from day 30 until it is removed.
+            migrationBuilder.AddRetentionPolicy(
+                tableName: tableName,
+                dropAfter: "2 years");
+        }
+
+        /// <inheritdoc />
+        protected override void Down(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        {
+            System.String tableName =
+                PgsqlRepositories.Shared.EntityHelper<PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.TableName();
+            
+            // Both background policies are removed first so no job runs against a table that is
+            // being dismantled.
+            migrationBuilder.RemoveCompressionPolicy(tableName);
+            
+            migrationBuilder.RemoveRetentionPolicy(tableName);
+            
+            // Chunks are cleared before the hypertable is detached and the table is dropped.
+            migrationBuilder.RemoveChunks(tableName);
+            
+            migrationBuilder.DetachHyperTable(tableName, true);
+            
+            migrationBuilder.DropTable(
+                name: "gs3_account_ledgers");
+        }
+    }
+}
