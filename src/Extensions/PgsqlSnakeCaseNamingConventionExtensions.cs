@@ -46,7 +46,7 @@ public static class PgsqlSnakeCaseNamingConventionExtensions
         }
     }
 
-    public static string ToSnakeCase(string input, bool isTable = false, SnakeCaseNamingOptions? options = default)
+    public static string ToSnakeCase(this string input, bool isTable = false, SnakeCaseNamingOptions? options = default)
     {
         if (string.IsNullOrWhiteSpace(input))
         {

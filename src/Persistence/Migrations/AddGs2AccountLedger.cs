@@ -56,10 +56,9 @@ public partial class AddGs2AccountLedger : Migration
         // table was created empty just above.
         migrationBuilder.CreateHypertable(
             tableName: tableName,
-            timeColumnName: timeColumnName,
-            partitionColumnName: accountIdColumnName,
+            timeColumn: timeColumnName,
+            partitionColumn: accountIdColumnName,
             chunkTimeInterval: "1 day",
-            createDefaultIndexes: true,
             migrateData: false);
 
         //----------------------------------------
@@ -67,20 +66,20 @@ public partial class AddGs2AccountLedger : Migration
         //----------------------------------------
         migrationBuilder.EnableCompression(
             tableName: tableName,
-            columnNames: [accountIdColumnName]);
+            segmentBy: accountIdColumnName);
 
         // Only chunks whose whole time range is older than 30 days get compressed. The newest
         // chunks stay uncompressed for writes.
         migrationBuilder.AddCompressionPolicy(
             tableName: tableName,
-            compressAfter: "30 days");
+            interval: "30 days");
 
         //----------------------------------------
         // 保有期限ポリシー
         //----------------------------------------
         migrationBuilder.AddRetentionPolicy(
             tableName: tableName,
-            dropAfter: "2 years");
+            interval: "2 years");
     }
 
     /// <inheritdoc />
@@ -109,7 +108,7 @@ public partial class AddGs2AccountLedger : Migration
 
         migrationBuilder.DetachHyperTable(
             tableName: tableName,
-            migrateData: true);
+            detachHypertable: true);
 
         // The name is literal here to match the literal used in Up.
         migrationBuilder.DropTable(

@@ -58,25 +58,25 @@ namespace PgsqlRepositories.Persistence.Migrations
             // Chunks are split by create_date in one-day intervals and also by account_id.
             migrationBuilder.CreateHypertable(
                 tableName: tableName,
-                timeColumnName: storeCreateDateColumnName,
-                chunkColumnName: compressColumName,
-                chunkInterval: "1 day");
+                timeColumn: storeCreateDateColumnName,
+                partitionColumn: compressColumName,
+                chunkTimeInterval: "1 day");
 
-            // Compressed rows are ordered by account id, so reads filtered by account stay grouped
+            // Compressed rows are segmented by account id, so reads filtered by account stay grouped
             // within a chunk.
             migrationBuilder.EnableCompression(
                 tableName: tableName,
-                orderBy: compressColumName);
+                segmentBy: compressColumName);
 
             migrationBuilder.AddCompressionPolicy(
                 tableName: tableName,
-                compressAfter: "30 days");
+                interval: "30 days");
             
             // Whole chunks older than two years are dropped. Together with the 30-day policy, data
             // is compressed from day 30 until it is removed.
             migrationBuilder.AddRetentionPolicy(
                 tableName: tableName,
-                dropAfter: "2 years");
+                interval: "2 years");
         }
 
         /// <inheritdoc />

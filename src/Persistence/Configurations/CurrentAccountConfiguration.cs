@@ -1,0 +1,10 @@
+using PgsqlRepositories.DomainModels.Entities;
+
+namespace PgsqlRepositories.Persistence.Configurations;
+
+/// <summary>
+/// Only the shared key and audit mapping; the other columns take their snake_case names.
+/// </summary>
+public class CurrentAccountConfiguration : EntityConfigurationBase<CurrentAccount>
+{
+}

@@ -1,0 +1,2 @@
+-- Stand-in for TimescaleDB: installing it creates nothing. The project's runs only ask for the
+-- extension to exist; the TimescaleDB helpers' SQL is checked as text, never run here.
