@@ -8,8 +8,8 @@ using Microsoft.EntityFrameworkCore;
 public static class PgsqlRepositoryExtensions
 {
     /// <summary>
-    /// Stamps both create and modify times with the current UTC time on every call, so calling it
-    /// on an existing entity resets CreateDate.
+    /// Stamps the modify time with the current UTC time on every call; CreateDate is stamped only
+    /// while it is not yet set, so an existing entity keeps it.
     /// </summary>
     public static T AddEntityBasicInformation<T>(this T obj) where T : TEntity
     {
@@ -19,7 +19,11 @@ public static class PgsqlRepositoryExtensions
             obj.Id = Guid.NewGuid();
         }
 
-        obj.CreateDate = DateTime.UtcNow;
+        if (obj.CreateDate == default)
+        {
+            obj.CreateDate = DateTime.UtcNow;
+        }
+
         obj.LastModifiedDate = DateTime.UtcNow;
 
         return obj;

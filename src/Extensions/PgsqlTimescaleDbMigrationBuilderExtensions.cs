@@ -150,8 +150,8 @@ public static class PgsqlTimescaleDbMigrationBuilderExtensions
 
     public static void DetachHyperTable(this MigrationBuilder migrationBuilder, string tableName, bool detachHypertable = true)
     {
-        // The default true returns at once, so SQL is emitted only when false is passed.
-        if (detachHypertable)
+        // False returns at once, so SQL is emitted only for the default true.
+        if (!detachHypertable)
         {
             return;
         }

@@ -115,8 +115,8 @@ namespace PgsqlRepositories.Persistence.Repositories
         public void Update(T obj)
         {
             ArgumentNullException.ThrowIfNull(obj, nameof(obj));
-            // This stamps again on every update. The entity is then attached as modified, so all
-            // its columns are written on save.
+            // This stamps the modify time again; CreateDate is kept. The entity is then attached as
+            // modified, so all its columns are written on save.
             obj.AddEntityBasicInformation();
             _dbSet.Update(obj);
         }
