@@ -5,6 +5,7 @@ using PgsqlRepositories.Contracts.UnitOfWork;
 using PgsqlRepositories.DomainModels.Entities;
 using PgsqlRepositories.DomainModels.Enums;
 using PgsqlRepositories.Persistence.DbContexts;
+using static PgsqlRepositories.Tests.PostgresDatabase;
 
 namespace PgsqlRepositories.Tests;
 
@@ -41,11 +42,6 @@ public class ModelTests(PostgresDatabase database) : IClassFixture<PostgresDatab
         var error = await Assert.ThrowsAsync<DbUpdateException>(unitOfWork.SaveAsync);
         Assert.Equal("ck_savings_accounts_balance_is_non_negative", Assert.IsType<PostgresException>(error.InnerException).ConstraintName);
     }
-
-    private static T Account<T>(string accountNumber, decimal balance = 0m) where T : TransactionAccountBase, new() => new()
-    {
-        AccountHolderNumber = "H1", AccountNumber = accountNumber, AccountName = accountNumber, Currency = "USD", Balance = balance, CreatedBy = "test"
-    };
 
     private static async Task<PostgresException> Refused(IPgsqlUnitOfWork unitOfWork)
     {

@@ -36,11 +36,13 @@ public sealed class PostgresDatabase : IAsyncLifetime
 
     public AsyncServiceScope CreateScope() => Services.CreateAsyncScope();
 
-    public static SavingsAccount Savings(string accountNumber, decimal balance = 0m) => new()
+    public static T Account<T>(string accountNumber, decimal balance = 0m) where T : TransactionAccountBase, new() => new()
     {
         AccountHolderNumber = "H1", AccountNumber = accountNumber, AccountName = accountNumber,
         Currency = "USD", Balance = balance, CreatedBy = "test"
     };
+
+    public static SavingsAccount Savings(string accountNumber, decimal balance = 0m) => Account<SavingsAccount>(accountNumber, balance);
 
     public async Task InitializeAsync()
     {

@@ -26,10 +26,7 @@ public class UnitOfWorkTests(PostgresDatabase database) : IClassFixture<Postgres
         Assert.Same(unitOfWork.Repository<SavingsAccount>(), unitOfWork.Repository<SavingsAccount>());
 
         unitOfWork.Repository<SavingsAccount>().Insert(PostgresDatabase.Savings("US-1"));
-        unitOfWork.Repository<MicroinsuranceAccount>().Insert(new MicroinsuranceAccount
-        {
-            AccountHolderNumber = "H1", AccountNumber = "US-2", AccountName = "US-2", Currency = "USD", Balance = -5m, CreatedBy = "test"
-        });
+        unitOfWork.Repository<MicroinsuranceAccount>().Insert(PostgresDatabase.Account<MicroinsuranceAccount>("US-2", -5m));
         await unitOfWork.SaveAsync();
         Assert.Equal(["US-1", "US-2"], await NumbersInDatabase("US-"));
     }
