@@ -15,6 +15,9 @@ public static class PgsqlSnakeCaseNamingConventionExtensions
     public static void UseSnakeCaseNamingConvention(
         this ModelBuilder modelBuilder, SnakeCaseNamingOptions? options = default)
     {
+        // The provider quotes every identifier itself, so model names never carry quotes.
+        options = new SnakeCaseNamingOptions { PluralizeTableNames = options?.PluralizeTableNames ?? true, QuoteReservedWords = false };
+
         foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableEntityType? entity in modelBuilder.Model.GetEntityTypes())
         {
             entity.SetTableName(ToSnakeCase(entity.GetTableName()!, isTable: true, options: options));

@@ -1,3 +1,4 @@
+using PgsqlRepositories.DomainModels.Dtos.Requests;
 using PgsqlRepositories.Extensions;
 using System.Linq.Expressions;
 
@@ -6,9 +7,12 @@ namespace PgsqlRepositories.Shared;
 public static class EntityHelper<T>
     where T : class
 {
+    // Callers hand these names to EF Core or quote them in their own SQL, so they stay unquoted.
+    private static readonly SnakeCaseNamingOptions Unquoted = new() { QuoteReservedWords = false };
+
     public static string TableName()
     {
-        return typeof(T).Name.ToSnakeCase(true);
+        return typeof(T).Name.ToSnakeCase(true, Unquoted);
     }
 
     public static string ColumnName<TProperty>(Expression<Func<T, TProperty>> propertyExpression)
@@ -27,6 +31,6 @@ public static class EntityHelper<T>
 
         // Only the member name is converted to snake_case, so any explicit column-name mapping on
         // the property is ignored here.
-        return memberExpression.Member.Name.ToSnakeCase(false);
+        return memberExpression.Member.Name.ToSnakeCase(false, Unquoted);
     }
 }

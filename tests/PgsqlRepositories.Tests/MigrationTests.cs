@@ -28,6 +28,8 @@ public class MigrationTests
         Assert.All(order, position => Assert.True(position >= 0));
         Assert.Equal(order.Order(), order);
         Assert.Contains("SELECT create_hypertable('gs2_account_ledgers', 'create_date'", script);
+        Assert.Contains("account_id uuid NOT NULL", Regex.Match(script, @"CREATE TABLE gs2_account_ledgers \(.*?\);", RegexOptions.Singleline).Value);
+        Assert.DoesNotContain("time zone 'utc'", script);
         Assert.Contains("SELECT create_hypertable('gs3_account_ledgers', 'create_date'", script);
         Assert.Contains("ALTER TABLE transaction_records ADD balance_policy integer NOT NULL DEFAULT 0;", script);
         Assert.Contains("ALTER TABLE transaction_records ADD failure_code integer NOT NULL DEFAULT 0;", script);

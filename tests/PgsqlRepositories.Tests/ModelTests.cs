@@ -61,6 +61,15 @@ public class ModelTests(PostgresDatabase database) : IClassFixture<PostgresDatab
             "JOIN information_schema.columns c ON c.table_name = k.table_name AND c.column_name = k.column_name " +
             "WHERE t.constraint_type = 'PRIMARY KEY' AND t.table_schema = 'public'").ToListAsync();
         Assert.Equal(Tables.Select(table => $"{table} {table[..^1]}_id uuid uuid_generate_v4()"), keys.Order(StringComparer.Ordinal));
+
+        // create_date left to the database is the insert's instant in a session of any time zone.
+        var context = scope.ServiceProvider.GetRequiredService<PgsqlDbContext>();
+        await context.Database.OpenConnectionAsync();
+        await context.Database.ExecuteSqlRawAsync("SET TIME ZONE 'Asia/Kathmandu'");
+        var account = Savings("K-NOW");
+        context.Add(account);
+        await context.SaveChangesAsync();
+        Assert.InRange(account.CreateDate, DateTime.UtcNow.AddMinutes(-1), DateTime.UtcNow);
     }
 
     [Fact]

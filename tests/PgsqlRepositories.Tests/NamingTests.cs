@@ -1,3 +1,4 @@
+using Microsoft.EntityFrameworkCore;
 using PgsqlRepositories.DomainModels.Dtos.Requests;
 using PgsqlRepositories.DomainModels.Entities;
 using PgsqlRepositories.Extensions;
@@ -27,6 +28,23 @@ public class NamingTests
     public void ToSnakeCase_WithBothOptionsOff_NeitherPluralisesNorQuotes()
     {
         Assert.Equal("order", "Order".ToSnakeCase(true, new SnakeCaseNamingOptions { PluralizeTableNames = false, QuoteReservedWords = false }));
+    }
+
+    private sealed class Check
+    {
+        public int Key { get; set; }
+    }
+
+    [Fact]
+    public void ReservedWords_StayUnquotedInTheModelAndTheEntityHelper()
+    {
+        var modelBuilder = new ModelBuilder();
+        modelBuilder.Entity<Check>().Property(c => c.Key);
+        modelBuilder.UseSnakeCaseNamingConvention(new SnakeCaseNamingOptions { PluralizeTableNames = false });
+        var entity = modelBuilder.Model.FindEntityType(typeof(Check))!;
+        Assert.Equal("check", entity.GetTableName());
+        Assert.Equal("key", entity.FindProperty(nameof(Check.Key))!.GetColumnName());
+        Assert.Equal("key", EntityHelper<Check>.ColumnName(c => c.Key));
     }
 
     [Fact]

@@ -55,9 +55,15 @@ public class RepositoryTests(PostgresDatabase database) : IClassFixture<Postgres
         Assert.Equal([1m, 2m, 3m, 4m, 5m], (await repository.GetItemsAsync(a => a.AccountNumber.StartsWith("RP-"), a => a.Balance)).Order());
         await Assert.ThrowsAsync<InvalidOperationException>(() => repository.GetAllAsync<string>());
 
+        // A row updated after its page is read keeps its place for the next pages.
         var pages = new List<string>();
         for (int page = 1; page <= 3; page++)
-            pages.AddRange(await repository.GetItemsWithPaginationAsync(a => a.AccountNumber.StartsWith("RP-"), page, 2, a => a.AccountNumber));
+        {
+            var items = await repository.GetItemsWithPaginationAsync<SavingsAccount>(a => a.AccountNumber.StartsWith("RP-"), page, 2);
+            pages.AddRange(items.Select(a => a.AccountNumber));
+            repository.Update(items[0]);
+            await repository.SaveAsync();
+        }
         Assert.Equal(["RP-1", "RP-2", "RP-3", "RP-4", "RP-5"], pages.Order());
 
         var untracked = await repository.GetItemAsync<SavingsAccount>(a => a.AccountNumber == "RP-1", trackingEnabled: false);

@@ -25,7 +25,7 @@ public abstract class EntityConfigurationBase<T> : IEntityTypeConfiguration<T> w
         builder.Property(e => e.CreateDate)
             .HasColumnName(nameof(TEntity.CreateDate))
             .HasColumnType("timestamptz")
-            .HasDefaultValueSql("now() at time zone 'utc'")
+            .HasDefaultValueSql("now()")
             .IsRequired();
         builder.Property(e => e.CreatedBy)
             .HasColumnName(nameof(TEntity.CreatedBy))

@@ -15,7 +15,7 @@ public class SettlementAccountConfiguration : EntityConfigurationBase<Settlement
         // Values longer than 20 characters fail on save.
         builder.Property(u => u.AccountNumber).HasColumnName("AccountNumber").IsRequired(true).HasMaxLength(20);
         builder.Property(u => u.AccountName).HasColumnName("AccountName").IsRequired(true).HasMaxLength(20);
-        builder.Property(u => u.Balance).HasColumnName("Balance").IsRequired(true);
+        builder.Property(u => u.Balance).HasColumnName("Balance").HasPrecision(18, 2).IsRequired(true);
         builder.Property(u => u.Currency).HasColumnName("Currency");
         builder.Property(u => u.Status).HasColumnName("Status");
 

@@ -20,12 +20,13 @@ public partial class AddGs2AccountLedger : Migration
             columns: table => new
             {
                 gs2_account_ledger_id = table.Column<Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
-                create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
                 gs2_account_ledger_request = table.Column<string>(type: "text", nullable: false),
                 inserted_date = table.Column<DateTime>(type: "timestamptz", nullable: true),
                 gs2_account_ledger_result = table.Column<string>(type: "text", nullable: true),
                 transaction_result = table.Column<bool>(type: "boolean", nullable: false),
                 transaction_id = table.Column<Guid>(type: "uuid", nullable: false),
+                account_id = table.Column<Guid>(type: "uuid", nullable: false),
                 error_message = table.Column<string>(type: "text", nullable: false),
                 transaction_changed_id = table.Column<Guid>(type: "uuid", nullable: false),
                 gs2_amount = table.Column<decimal>(type: "numeric(18,2)", precision: 18, scale: 2, nullable: false),

@@ -15,7 +15,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                 columns: table => new
                 {
                     gs3_account_ledger_id = table.Column<System.Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
-                    create_date = table.Column<System.DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                    create_date = table.Column<System.DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
                     tran_id = table.Column<string>(type: "text", nullable: false),
                     tran_date = table.Column<System.DateTime>(type: "timestamptz", nullable: true),
                     txn_side = table.Column<string>(type: "text", nullable: true),

@@ -53,7 +53,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -106,7 +106,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -163,7 +163,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -224,7 +224,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -281,7 +281,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -342,7 +342,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -403,7 +403,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -464,7 +464,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -529,7 +529,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -598,7 +598,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -659,7 +659,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -716,7 +716,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -777,7 +777,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -838,7 +838,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")
@@ -911,7 +911,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                     b.Property<DateTime>("CreateDate")
                         .ValueGeneratedOnAdd()
                         .HasColumnType("timestamptz")
-                        .HasDefaultValueSql("now() at time zone 'utc'")
+                        .HasDefaultValueSql("now()")
                         .HasColumnName("create_date");
 
                     b.Property<string>("CreatedBy")

@@ -995,7 +995,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                 columns: table => new
                 {
                     cash_at_bank_account_ledger_id = table.Column<Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
-                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
                     created_by = table.Column<string>(type: "text", nullable: false),
                     last_modified_date = table.Column<DateTime>(type: "timestamptz", nullable: true),
                     last_modified_by = table.Column<string>(type: "text", nullable: true),
@@ -1020,7 +1020,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                 columns: table => new
                 {
                     cash_at_hand_account_ledger_id = table.Column<Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
-                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
                     created_by = table.Column<string>(type: "text", nullable: false),
                     last_modified_date = table.Column<DateTime>(type: "timestamptz", nullable: true),
                     last_modified_by = table.Column<string>(type: "text", nullable: true),
@@ -1043,7 +1043,7 @@ namespace PgsqlRepositories.Persistence.Migrations
                 columns: table => new
                 {
                     microinsurance_account_ledger_id = table.Column<Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
-                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
                     created_by = table.Column<string>(type: "text", nullable: false),
                     last_modified_date = table.Column<DateTime>(type: "timestamptz", nullable: true),
                     last_modified_by = table.Column<string>(type: "text", nullable: true),

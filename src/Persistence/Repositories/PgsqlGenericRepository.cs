@@ -69,9 +69,10 @@ namespace PgsqlRepositories.Persistence.Repositories
         {
             var baseQuery = ApplyTracking(_dbSet, trackingEnabled);
             // Page numbers start at 1. For example, pageNumber 3 with pageSize 20 skips 40 rows
-            // and takes the next 20. Paging runs before projection, so it counts entity rows, not
+            // and takes the next 20. Rows are ordered by id so consecutive pages neither overlap
+            // nor skip rows. Paging runs before projection, so it counts entity rows, not
             // projected results.
-            var filteredQuery = FilterDeleted(baseQuery.Where(expression), includeDeleted).Skip((pageNumber - 1) * pageSize).Take(pageSize);
+            var filteredQuery = FilterDeleted(baseQuery.Where(expression), includeDeleted).OrderBy(x => x.Id).Skip((pageNumber - 1) * pageSize).Take(pageSize);
             var projectedQuery = ApplyProjection(filteredQuery, projectionExpression);
             return await projectedQuery.ToListAsync();
         }
