@@ -1,5 +1,6 @@
 namespace PgsqlRepositories.Extensions;
 
+using PgsqlRepositories.Constants;
 using PgsqlRepositories.DomainModels.Dtos.Responses;
 using PgsqlRepositories.DomainModels.Entities;
 
@@ -103,17 +104,17 @@ public static class PgsqlRepositoryExtensions
     {
         if (maxPageSize == null || maxPageSize == 0)
         {
-            maxPageSize = 100;
+            maxPageSize = PaginationConstants.DefaultMaxPageSize;
         }
 
         if (pageNumber <= 0)
         {
-            pageNumber = 1;
+            pageNumber = PaginationConstants.DefaultPageNumber;
         }
 
         if (pageSize <= 0)
         {
-            pageSize = 10;
+            pageSize = PaginationConstants.DefaultPageSize;
         }
 
         if (pageSize > maxPageSize)
