@@ -1,6 +1,8 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Migrations;
 using PgsqlRepositories.DomainModels.Entities;
 using PgsqlRepositories.Extensions;
+using PgsqlRepositories.Persistence.DbContexts;
 using PgsqlRepositories.Shared;
 
 #nullable disable
@@ -8,8 +10,8 @@ using PgsqlRepositories.Shared;
 namespace PgsqlRepositories.Persistence.Migrations;
 
 /// <inheritdoc />
-[Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(DbContexts.PgsqlDbContext))]
-[Microsoft.EntityFrameworkCore.Migrations.Migration("20260818084648_AddGs2AccountLedger")]
+[DbContext(typeof(PgsqlDbContext))]
+[Migration("20260818084648_AddGs2AccountLedger")]
 public partial class AddGs2AccountLedger : Migration
 {
     /// <inheritdoc />

@@ -1,28 +1,34 @@
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using PgsqlRepositories.DomainModels.Entities;
+using PgsqlRepositories.Persistence.DbContexts;
+using PgsqlRepositories.Shared;
+
 #nullable disable
 
 namespace PgsqlRepositories.Persistence.Migrations
 {
     /// <inheritdoc />
-    [Microsoft.EntityFrameworkCore.Infrastructure.DbContext(typeof(PgsqlRepositories.Persistence.DbContexts.PgsqlDbContext))]
-    [Microsoft.EntityFrameworkCore.Migrations.Migration("20260825101605_AddGs3AccountLedger")]
-    public partial class AddGs3AccountLedger : Microsoft.EntityFrameworkCore.Migrations.Migration
+    [DbContext(typeof(PgsqlDbContext))]
+    [Migration("20260825101605_AddGs3AccountLedger")]
+    public partial class AddGs3AccountLedger : Migration
     {
         /// <inheritdoc />
-        protected override void Up(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        protected override void Up(MigrationBuilder migrationBuilder)
         {
             migrationBuilder.CreateTable(
                 name: "gs3_account_ledgers",
                 columns: table => new
                 {
-                    gs3_account_ledger_id = table.Column<System.Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
-                    create_date = table.Column<System.DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
+                    gs3_account_ledger_id = table.Column<Guid>(type: "uuid", nullable: false, defaultValueSql: "uuid_generate_v4()"),
+                    create_date = table.Column<DateTime>(type: "timestamptz", nullable: false, defaultValueSql: "now()"),
                     tran_id = table.Column<string>(type: "text", nullable: false),
-                    tran_date = table.Column<System.DateTime>(type: "timestamptz", nullable: true),
+                    tran_date = table.Column<DateTime>(type: "timestamptz", nullable: true),
                     txn_side = table.Column<string>(type: "text", nullable: true),
                     debit = table.Column<bool>(type: "boolean", nullable: false),
-                    account_id = table.Column<System.Guid>(type: "uuid", nullable: false),
+                    account_id = table.Column<Guid>(type: "uuid", nullable: false),
                     partner_tran_id = table.Column<string>(type: "text", nullable: false),
-                    journal_id = table.Column<System.Guid>(type: "uuid", nullable: false),
+                    journal_id = table.Column<Guid>(type: "uuid", nullable: false),
                     amount = table.Column<decimal>(type: "numeric(18,2)", precision: 18, scale: 2, nullable: false),
                     tran_amount = table.Column<decimal>(type: "numeric(18,2)", precision: 18, scale: 2, nullable: false),
                 },
@@ -35,18 +41,11 @@ namespace PgsqlRepositories.Persistence.Migrations
             // The names come from the entity mapping, while CreateTable and DropTable use a
             // literal name. Both must resolve to "gs3_account_ledgers", or the steps below act on
             // a different table.
-            System.String tableName =
-                PgsqlRepositories.Shared.EntityHelper<PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.TableName();
+            string tableName = EntityHelper<Gs3AccountLedger>.TableName();
 
-            System.String storeCreateDateColumnName =
-                PgsqlRepositories.Shared.EntityHelper<
-                    PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.ColumnName(
-                    (PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger entry) => entry.CreateDate);
+            string timeColumnName = EntityHelper<Gs3AccountLedger>.ColumnName(entry => entry.CreateDate);
 
-            System.String compressColumName =
-                PgsqlRepositories.Shared.EntityHelper<
-                    PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.ColumnName(
-                    (PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger entry) => entry.AccountId);
+            string accountIdColumnName = EntityHelper<Gs3AccountLedger>.ColumnName(entry => entry.AccountId);
 
             // TimescaleDB requires every primary key or unique constraint to include the
             // partitioning columns, so the id-only key must be dropped before the table becomes a
@@ -58,15 +57,15 @@ namespace PgsqlRepositories.Persistence.Migrations
             // Chunks are split by create_date in one-day intervals and also by account_id.
             migrationBuilder.CreateHypertable(
                 tableName: tableName,
-                timeColumn: storeCreateDateColumnName,
-                partitionColumn: compressColumName,
+                timeColumn: timeColumnName,
+                partitionColumn: accountIdColumnName,
                 chunkTimeInterval: "1 day");
 
             // Compressed rows are segmented by account id, so reads filtered by account stay grouped
             // within a chunk.
             migrationBuilder.EnableCompression(
                 tableName: tableName,
-                segmentBy: compressColumName);
+                segmentBy: accountIdColumnName);
 
             migrationBuilder.AddCompressionPolicy(
                 tableName: tableName,
@@ -80,10 +79,9 @@ namespace PgsqlRepositories.Persistence.Migrations
         }
 
         /// <inheritdoc />
-        protected override void Down(Microsoft.EntityFrameworkCore.Migrations.MigrationBuilder migrationBuilder)
+        protected override void Down(MigrationBuilder migrationBuilder)
         {
-            System.String tableName =
-                PgsqlRepositories.Shared.EntityHelper<PgsqlRepositories.DomainModels.Entities.Gs3AccountLedger>.TableName();
+            string tableName = EntityHelper<Gs3AccountLedger>.TableName();
             
             // Both background policies are removed first so no job runs against a table that is
             // being dismantled.
