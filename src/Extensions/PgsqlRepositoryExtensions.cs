@@ -5,6 +5,7 @@ using PgsqlRepositories.DomainModels.Dtos.Responses;
 using PgsqlRepositories.DomainModels.Entities;
 
 using Microsoft.EntityFrameworkCore;
+using System.Linq.Expressions;
 
 public static class PgsqlRepositoryExtensions
 {
@@ -37,20 +38,20 @@ public static class PgsqlRepositoryExtensions
     /// </summary>
     public static IOrderedQueryable<T> OrderByDynamic<T>(this IQueryable<T> source, string propertyName, bool descending = false)
     {
-        var parameter = System.Linq.Expressions.Expression.Parameter(typeof(T), "x");
+        var parameter = Expression.Parameter(typeof(T), "x");
 
-        var property = System.Linq.Expressions.Expression.PropertyOrField(parameter, propertyName) ?? throw new ArgumentException($"Property '{propertyName}' not found on type '{typeof(T)}'.");
+        var property = Expression.PropertyOrField(parameter, propertyName) ?? throw new ArgumentException($"Property '{propertyName}' not found on type '{typeof(T)}'.");
 
-        var lambda = System.Linq.Expressions.Expression.Lambda(property, parameter);
+        var lambda = Expression.Lambda(property, parameter);
 
         string methodName = descending ? "OrderByDescending" : "OrderBy";
 
-        var resultExpr = System.Linq.Expressions.Expression.Call(
+        var resultExpr = Expression.Call(
             typeof(Queryable),
             methodName,
             [typeof(T), property.Type],
             source.Expression,
-            System.Linq.Expressions.Expression.Quote(lambda)
+            Expression.Quote(lambda)
         );
 
         return (IOrderedQueryable<T>)source.Provider.CreateQuery<T>(resultExpr);

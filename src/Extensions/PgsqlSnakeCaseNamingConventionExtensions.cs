@@ -3,6 +3,8 @@ namespace PgsqlRepositories.Extensions;
 using PgsqlRepositories.DomainModels.Dtos.Requests;
 
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata;
+using System.Text.RegularExpressions;
 
 using static PgsqlRepositories.Constants.PgsqlMigrationConstants;
 
@@ -18,31 +20,31 @@ public static class PgsqlSnakeCaseNamingConventionExtensions
         // The provider quotes every identifier itself, so model names never carry quotes.
         options = new SnakeCaseNamingOptions { PluralizeTableNames = options?.PluralizeTableNames ?? true, QuoteReservedWords = false };
 
-        foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableEntityType? entity in modelBuilder.Model.GetEntityTypes())
+        foreach (IMutableEntityType entity in modelBuilder.Model.GetEntityTypes())
         {
             entity.SetTableName(ToSnakeCase(entity.GetTableName()!, isTable: true, options: options));
 
-            foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableProperty? property in entity.GetProperties())
+            foreach (IMutableProperty property in entity.GetProperties())
             {
                 property.SetColumnName(ToSnakeCase(property.GetColumnName()!, isTable: false, options: options));
             }
 
-            foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableKey? key in entity.GetKeys())
+            foreach (IMutableKey key in entity.GetKeys())
             {
                 key.SetName(ToSnakeCase(key.GetName()!, isTable: false, options: options));
             }
 
-            foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableForeignKey? fk in entity.GetForeignKeys())
+            foreach (IMutableForeignKey fk in entity.GetForeignKeys())
             {
                 fk.SetConstraintName(ToSnakeCase(fk.GetConstraintName()!, isTable: false, options: options));
             }
 
-            foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableIndex? index in entity.GetIndexes())
+            foreach (IMutableIndex index in entity.GetIndexes())
             {
                 index.SetDatabaseName(ToSnakeCase(index.GetDatabaseName()!, isTable: false, options: options));
             }
 
-            foreach (Microsoft.EntityFrameworkCore.Metadata.IMutableCheckConstraint? check in entity.GetCheckConstraints())
+            foreach (IMutableCheckConstraint check in entity.GetCheckConstraints())
             {
                 check.Name = ToSnakeCase(check.Name!, isTable: false, options: options);
             }
@@ -60,22 +62,22 @@ public static class PgsqlSnakeCaseNamingConventionExtensions
         options ??= new SnakeCaseNamingOptions();
 
         // Leading and trailing underscores are kept aside and put back unchanged.
-        string prefix = System.Text.RegularExpressions.Regex.Match(input, "^_+").Value;
-        string suffix = System.Text.RegularExpressions.Regex.Match(input, "_+$").Value;
+        string prefix = Regex.Match(input, "^_+").Value;
+        string suffix = Regex.Match(input, "_+$").Value;
 
         input = input[prefix.Length..^suffix.Length];
 
         // Listed acronyms are lowered first so they are not split letter by letter.
         foreach (string acronym in Acronyms)
         {
-            input = System.Text.RegularExpressions.Regex.Replace(input, $@"\b{acronym}\b", acronym.ToLower());
+            input = Regex.Replace(input, $@"\b{acronym}\b", acronym.ToLower());
         }
 
         input = input.Replace("-", "_");
         // For example, "AccountId" becomes "Account_Id", and "HTTPServer" becomes "HTTP_Server" in
         // the next step.
-        input = System.Text.RegularExpressions.Regex.Replace(input, @"([a-z0-9])([A-Z])", "$1_$2");
-        input = System.Text.RegularExpressions.Regex.Replace(input, @"([A-Z]+)([A-Z][a-z])", "$1_$2");
+        input = Regex.Replace(input, @"([a-z0-9])([A-Z])", "$1_$2");
+        input = Regex.Replace(input, @"([A-Z]+)([A-Z][a-z])", "$1_$2");
 
         input = input.ToLowerInvariant();
 
