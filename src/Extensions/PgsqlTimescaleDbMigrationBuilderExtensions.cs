@@ -26,15 +26,15 @@ public static class PgsqlTimescaleDbMigrationBuilderExtensions
 
         if (!string.IsNullOrWhiteSpace(partitionColumn))
         {
-            parameters.Add(item: $"partitioning_column => '{EscapeLiteral(partitionColumn)}'");
+            parameters.Add($"partitioning_column => '{EscapeLiteral(partitionColumn)}'");
             // Setting a partition column also fixes the space partitions at 16.
             parameters.Add("number_partitions => 16");
         }
 
         // bool.ToString gives "True" or "False", so it is upper-cased to TRUE or FALSE for SQL.
-        parameters.Add(item: $"if_not_exists => {ifNotExists.ToString().ToUpperInvariant()}");
+        parameters.Add($"if_not_exists => {ifNotExists.ToString().ToUpperInvariant()}");
 
-        parameters.Add(item: $"migrate_data => {migrateData.ToString().ToUpperInvariant()}");
+        parameters.Add($"migrate_data => {migrateData.ToString().ToUpperInvariant()}");
 
         var sql = $@"
                 SELECT create_hypertable({string.Join(", ", parameters)});

@@ -185,8 +185,7 @@ public class PgsqlUnitOfWork : IPgsqlUnitOfWork, IAsyncDisposable
         }
 
         _logger.LogInformation("Beginning a new database transaction.");
-        var transaction = await _context.Database.BeginTransactionAsync();
-        _dbContextTransaction = transaction;
+        _dbContextTransaction = await _context.Database.BeginTransactionAsync();
     }
 
     private async Task CommitAsync()
